@@ -107,7 +107,7 @@ public static class Host
     public static string Status()
     {
         if (SceneManager.activeScene != "GameScene") return SceneManager.activeScene;
-        var things = Engine.scene.Where(go => go != null && shown.Contains(go.name))
+        var things = Engine.scene.Where(go => shown.Contains(go.name))
             .Select(go => FormattableString.Invariant($"{go.name}({go.transform.position.x:0.00},{go.transform.position.y:0.00})"));
         return string.Join(" | ", labels.Select(l => l.text).Prepend(SceneManager.activeScene)
             .Append(hpView.sprite.name).Append(ship.GetComponent<SpriteRenderer>().sprite.name).Append(string.Join(" ", things)));

@@ -21,8 +21,6 @@ namespace UnityEngine
         {
             foreach (var go in scene) go.destroyed = true;
             routines.Clear();
-            Input.axes.Clear();
-            frame = 0;
             Load(sceneName);
         }
 

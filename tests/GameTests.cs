@@ -10,6 +10,16 @@ public class GameTests
 
     static GameObject Put(GameObject prefab, float x, float y) => UnityEngine.Object.Instantiate(prefab, new Vector3(x, y, 0), default);
 
+    // Asteroids that get past, one a frame, since HP takes one point a frame at most.
+    static void LoseHealth(int points)
+    {
+        for (int i = 0; i < points; i++)
+        {
+            Put(Host.asteroid, 2, -5.2f);
+            Host.Do("wait");
+        }
+    }
+
     static string WaitFor(string text)
     {
         string status = Host.Status();
@@ -76,11 +86,7 @@ public class GameTests
     [Fact]
     public void EveryFifteenthKillRestoresHealthUpToFive()
     {
-        for (int i = 0; i < 3; i++)
-        {
-            Put(Host.asteroid, 2, -5.2f);
-            Host.Do("wait");
-        }
+        LoseHealth(3);
         Put(Host.enemy, 0, 0);
         Host.Do("fire");
         Assert.Contains("Killed : 1 |", Host.Do("wait 20"));
@@ -132,11 +138,7 @@ public class GameTests
     public void GameEndsAtZeroHealthAndRestarts()
     {
         var data = GameData.controller;
-        for (int i = 0; i < 5; i++)
-        {
-            Put(Host.asteroid, 2, -5.2f);
-            Host.Do("wait");
-        }
+        LoseHealth(5);
         Assert.StartsWith("GameScene", Host.Do("wait 14"));
         Assert.Equal("EndScene", Host.Do("wait"));
         Host.Do("restart");
