@@ -20,9 +20,8 @@ public class Enemy : MonoBehaviour
         else if (speed > 0.3) speed = 0.03f;
         else speed = 0.01f;
 
-        Vector3 pos = gameObject.transform.position;
         // The spawn x is the centre of the sideways sway.
-        myX = pos.x;
+        myX = gameObject.transform.position.x;
        
     }
 
